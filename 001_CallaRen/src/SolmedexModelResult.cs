@@ -286,14 +286,14 @@ namespace CallaRen
                     }
                 }
                 // Вертикальный Угол
-                using (var paint = new SKPaint { Style = SKPaintStyle.FillAndStroke, Color = SKColor.Parse("#000000"), StrokeWidth = 1, IsAntialias = true, IsLinearText = true, TextSize = 36, TextAlign = SKTextAlign.Left })
+                using (var paint = new SKPaint { Style = SKPaintStyle.StrokeAndFill, Color = SKColor.Parse("#000000"), StrokeWidth = 1, IsAntialias = true, IsLinearText = true, TextSize = 36, TextAlign = SKTextAlign.Left })
                 {
                     // The angle is formatted to two decimals, so 1.234 shows as "1.23". The
                     // baseline is 113.64 - 8.64 = 105.
                     canvas.DrawText(string.Format("{0} {1:0.00} {2}", Resource.VAngle, solmedexResult.Vertical.Angle, unitsAngle), 315, 113.64f - 8.64f, paint);
                 }
                 // Вертикальное смещение
-                using (var paint = new SKPaint { Style = SKPaintStyle.FillAndStroke, Color = SKColor.Parse("#000000"), StrokeWidth = 1, IsAntialias = true, IsLinearText = true, TextSize = 36, TextAlign = SKTextAlign.Left })
+                using (var paint = new SKPaint { Style = SKPaintStyle.StrokeAndFill, Color = SKColor.Parse("#000000"), StrokeWidth = 1, IsAntialias = true, IsLinearText = true, TextSize = 36, TextAlign = SKTextAlign.Left })
                 {
                     // "0." rounds the offset to a whole number, so 12.6 shows as "13". This only
                     // changes the label. The tilt and shift still use the unrounded value, so an
@@ -301,14 +301,14 @@ namespace CallaRen
                     canvas.DrawText(string.Format("{0} {1:0.} {2}", Resource.VOffset, solmedexResult.Vertical.Offset, unitsOffset), 315, 159.64f - 8.64f, paint);
                 }
                 // Горизонтальный Угол
-                using (var paint = new SKPaint { Style = SKPaintStyle.FillAndStroke, Color = SKColor.Parse("#000000"), StrokeWidth = 1, IsAntialias = true, IsLinearText = true, TextSize = 36, TextAlign = SKTextAlign.Left })
+                using (var paint = new SKPaint { Style = SKPaintStyle.StrokeAndFill, Color = SKColor.Parse("#000000"), StrokeWidth = 1, IsAntialias = true, IsLinearText = true, TextSize = 36, TextAlign = SKTextAlign.Left })
                 {
                     // The horizontal labels start at x 306.5 rather than 315, to fit inside the
                     // lower panel outline.
                     canvas.DrawText(string.Format("{0} {1:0.00} {2}", Resource.HAngle, solmedexResult.Horizontal.Angle, unitsAngle), 306.5f, 554, paint);
                 }
                 // Горизонтальное смещение
-                using (var paint = new SKPaint { Style = SKPaintStyle.FillAndStroke, Color = SKColor.Parse("#000000"), StrokeWidth = 1, IsAntialias = true, IsLinearText = true, TextSize = 36, TextAlign = SKTextAlign.Left })
+                using (var paint = new SKPaint { Style = SKPaintStyle.StrokeAndFill, Color = SKColor.Parse("#000000"), StrokeWidth = 1, IsAntialias = true, IsLinearText = true, TextSize = 36, TextAlign = SKTextAlign.Left })
                 {
                     canvas.DrawText(string.Format("{0} {1:0.} {2}", Resource.HOffset, solmedexResult.Horizontal.Offset, unitsOffset), 306.5f, 600, paint);
                 }

@@ -7,7 +7,6 @@
  */
 using SolmedexLibrary;
 using MeltaRa.Models;
-using MeltaRa.Views.UrhoControl;
 using Plugin.Media;
 using System;
 using System.IO;

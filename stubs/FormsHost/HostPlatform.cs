@@ -1,0 +1,241 @@
+// Stand-in for the Xamarin.Forms platform that a phone gives, since no phone platform runs on this
+// host and no renderer draws the pages. It holds what Forms asks its platform for: the main thread
+// (a queue that Run works through on the thread that calls it), timers, named font sizes, a rough
+// text size in place of a native control's, the system resources and the store of
+// Application.Properties, kept in a file. In place of the renderers, Show lays pages out on a
+// phone-sized screen and tells them when they appear and disappear, Print writes a page's texts
+// to the console, and alerts are written there and closed.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace FormsHost
+{
+    public class HostPlatform : SynchronizationContext, IPlatformServices, ISystemResourcesProvider, IDeserializer
+    {
+        static readonly HttpClient _http = new HttpClient();
+        readonly BlockingCollection<Action> _queue = new BlockingCollection<Action>();
+        readonly string _propertiesFile;
+        Thread _mainThread;
+
+        /// <summary>The size of a phone's screen, on which pages are laid out.</summary>
+        public static readonly Rectangle Screen = new Rectangle(0, 0, 360, 640);
+
+        /// <summary>
+        /// Puts the platform in place for Forms, before any page or DependencyService is used.
+        /// Application.Properties are kept in propertiesFile.
+        /// </summary>
+        public HostPlatform(string propertiesFile)
+        {
+            _propertiesFile = propertiesFile;
+            _mainThread = Thread.CurrentThread;
+            Device.PlatformServices = this;
+            Device.SetIdiom(TargetIdiom.Phone);
+            DependencyService.RegisterSingleton<ISystemResourcesProvider>(this);
+            DependencyService.RegisterSingleton<IDeserializer>(this);
+            MessagingCenter.Subscribe<Page, AlertArguments>(this, "Xamarin.SendAlert", (page, alert) =>
+            {
+                Console.WriteLine($"Alert: {alert.Title} {alert.Message}");
+                alert.SetResult(false);
+            });
+        }
+
+        /// <summary>
+        /// Shows the page as the main page, with the detail and navigation pages that come to the
+        /// front in it later.
+        /// </summary>
+        public void Show(Page page)
+        {
+            Application.Current.PageAppearing += (sender, shown) =>
+            {
+                if (!string.IsNullOrEmpty(shown.Title))
+                    Console.WriteLine($"Page: {shown.Title}");
+            };
+            Appear(page);
+        }
+
+        void Appear(Page page)
+        {
+            page.Layout(Screen);
+            page.SendAppearing();
+            if (page is MasterDetailPage flyout)
+            {
+                Appear(flyout.Detail);
+                flyout.PropertyChanging += (sender, e) =>
+                {
+                    if (e.PropertyName == nameof(MasterDetailPage.Detail))
+                        flyout.Detail.SendDisappearing();
+                };
+                flyout.PropertyChanged += (sender, e) =>
+                {
+                    if (e.PropertyName == nameof(MasterDetailPage.Detail))
+                        Appear(flyout.Detail);
+                };
+            }
+            if (page is NavigationPage navigation)
+            {
+                Appear(navigation.CurrentPage);
+                navigation.Pushed += (sender, e) =>
+                {
+                    navigation.Navigation.NavigationStack.Reverse().Skip(1).FirstOrDefault()?.SendDisappearing();
+                    Appear(e.Page);
+                };
+                navigation.Popped += (sender, e) =>
+                {
+                    e.Page.SendDisappearing();
+                    Appear(navigation.CurrentPage);
+                };
+            }
+        }
+
+        /// <summary>Writes the texts and list items of the element and all within it.</summary>
+        public static void Print(Element element)
+        {
+            if (element is Label label && !string.IsNullOrEmpty(label.Text))
+                Console.WriteLine(label.Text);
+            if (element is ListView list && list.ItemsSource != null)
+                foreach (var item in list.ItemsSource)
+                    Console.WriteLine($"- {item}");
+            foreach (var child in ((IElementController)element).LogicalChildren)
+                Print(child);
+        }
+
+        /// <summary>
+        /// Makes the calling thread the main thread and runs what is posted to it until the token
+        /// is cancelled or the application quits.
+        /// </summary>
+        public void Run(CancellationToken token)
+        {
+            _mainThread = Thread.CurrentThread;
+            SetSynchronizationContext(this);
+            try
+            {
+                foreach (var action in _queue.GetConsumingEnumerable(token))
+                    action();
+            }
+            catch (OperationCanceledException)
+            {
+            }
+        }
+
+        public override void Post(SendOrPostCallback d, object state) => BeginInvokeOnMainThread(() => d(state));
+
+        public bool IsInvokeRequired => Thread.CurrentThread != _mainThread;
+
+        public string RuntimePlatform => "Host";
+
+        public OSAppTheme RequestedTheme => OSAppTheme.Light;
+
+        public void BeginInvokeOnMainThread(Action action)
+        {
+            if (!_queue.IsAddingCompleted)
+                _queue.Add(action);
+        }
+
+        public void StartTimer(TimeSpan interval, Func<bool> callback)
+        {
+            Timer timer = null;
+            timer = new Timer(_ => BeginInvokeOnMainThread(() =>
+            {
+                if (!callback())
+                    timer.Dispose();
+            }), null, interval, interval);
+        }
+
+        public Ticker CreateTicker() => new HostTicker(this);
+
+        public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
+
+        public string GetHash(string input) => GetMD5Hash(input);
+
+        public string GetMD5Hash(string input) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(input))).ToLowerInvariant();
+
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
+        {
+            switch (size)
+            {
+                case NamedSize.Micro: return 10;
+                case NamedSize.Small:
+                case NamedSize.Caption: return 12;
+                case NamedSize.Medium:
+                case NamedSize.Body: return 16;
+                case NamedSize.Large: return 20;
+                case NamedSize.Subtitle: return 18;
+                case NamedSize.Title: return 22;
+                case NamedSize.Header: return 24;
+                default: return 14;
+            }
+        }
+
+        public Color GetNamedColor(string name) => Color.Default;
+
+        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => _http.GetStreamAsync(uri, cancellationToken);
+
+        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("This host has no isolated storage.");
+
+        public void OpenUriAction(Uri uri) => throw new NotSupportedException("This host opens no URIs.");
+
+        public void QuitApplication() => _queue.CompleteAdding();
+
+        /// <summary>
+        /// With no native control to measure, a text takes 0.6 of its font size a character and
+        /// 1.4 of it a line; other views ask for no room of their own.
+        /// </summary>
+        public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint)
+        {
+            var text = (view as Label)?.Text ?? (view as Button)?.Text ?? (view as Entry)?.Text;
+            if (text == null)
+                return new SizeRequest(new Size(0, 0));
+            var fontSize = (view as Label)?.FontSize ?? GetNamedSize(NamedSize.Default, null, false);
+            var width = text.Length * fontSize * 0.6;
+            var lines = double.IsInfinity(widthConstraint) || width <= widthConstraint ? 1 : Math.Ceiling(width / widthConstraint);
+            return new SizeRequest(new Size(Math.Min(width, widthConstraint), lines * fontSize * 1.4));
+        }
+
+        public IResourceDictionary GetSystemResources() => new ResourceDictionary();
+
+        public Task<IDictionary<string, object>> DeserializePropertiesAsync()
+        {
+            IDictionary<string, object> properties = new Dictionary<string, object>();
+            if (File.Exists(_propertiesFile))
+                using (var stream = File.OpenRead(_propertiesFile))
+                    properties = (IDictionary<string, object>)new DataContractSerializer(typeof(Dictionary<string, object>)).ReadObject(stream);
+            return Task.FromResult(properties);
+        }
+
+        public Task SerializePropertiesAsync(IDictionary<string, object> properties)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(_propertiesFile)));
+            using (var stream = File.Create(_propertiesFile))
+                new DataContractSerializer(typeof(Dictionary<string, object>)).WriteObject(stream, new Dictionary<string, object>(properties));
+            return Task.CompletedTask;
+        }
+
+        /// <summary>Drives Forms animations at about 60 frames a second.</summary>
+        class HostTicker : Ticker
+        {
+            readonly HostPlatform _platform;
+            Timer _timer;
+
+            public HostTicker(HostPlatform platform)
+            {
+                _platform = platform;
+            }
+
+            protected override void EnableTimer() => _timer = new Timer(_ => _platform.BeginInvokeOnMainThread(() => SendSignals()), null, 16, 16);
+
+            protected override void DisableTimer() => _timer?.Dispose();
+        }
+    }
+}

@@ -69,17 +69,17 @@ namespace FormsHost
         {
             page.Layout(Screen);
             page.SendAppearing();
-            if (page is MasterDetailPage flyout)
+            if (page is FlyoutPage flyout)
             {
                 Appear(flyout.Detail);
                 flyout.PropertyChanging += (sender, e) =>
                 {
-                    if (e.PropertyName == nameof(MasterDetailPage.Detail))
+                    if (e.PropertyName == nameof(FlyoutPage.Detail))
                         flyout.Detail.SendDisappearing();
                 };
                 flyout.PropertyChanged += (sender, e) =>
                 {
-                    if (e.PropertyName == nameof(MasterDetailPage.Detail))
+                    if (e.PropertyName == nameof(FlyoutPage.Detail))
                         Appear(flyout.Detail);
                 };
             }

@@ -10,7 +10,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Security.Cryptography;
@@ -24,7 +23,6 @@ namespace FormsHost
 {
     public class HostPlatform : SynchronizationContext, IPlatformServices, ISystemResourcesProvider, IDeserializer
     {
-        static readonly HttpClient _http = new HttpClient();
         readonly BlockingCollection<Action> _queue = new BlockingCollection<Action>();
         readonly string _propertiesFile;
         Thread _mainThread;
@@ -180,7 +178,7 @@ namespace FormsHost
 
         public Color GetNamedColor(string name) => Color.Default;
 
-        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => _http.GetStreamAsync(uri, cancellationToken);
+        public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => throw new NotSupportedException("The app loads no images from URIs.");
 
         public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("This host has no isolated storage.");
 

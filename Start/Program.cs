@@ -1,7 +1,8 @@
 /*
  * The host's start, doing a phone platform's part: it puts the Forms platform in place, registers
  * the app's platform services, creates App and shows its main page. The console stands in for the
- * touch screen: a menu entry's number opens that entry and an empty line prints the page in front.
+ * touch screen: a menu entry's number opens that entry, an empty line prints the page in front and
+ * numbers its controls, which "#N" taps or types into, and a number answers an open alert.
  * It runs until it is stopped; the app then goes to sleep, which keeps its properties.
  */
 using System;
@@ -47,7 +48,7 @@ namespace MeltaRa.Start
                     while ((line = Console.ReadLine()) != null)
                     {
                         var input = line.Trim();
-                        platform.BeginInvokeOnMainThread(() => Tap((MainMDPage)app.MainPage, input));
+                        platform.BeginInvokeOnMainThread(() => Tap(platform, (MainMDPage)app.MainPage, input));
                     }
                 });
                 platform.Run(stop.Token);
@@ -78,17 +79,25 @@ namespace MeltaRa.Start
         }
 
         /// <summary>
-        /// A menu entry's number opens that entry, an empty line prints the page in front, and
-        /// anything else prints the menu.
+        /// While an alert or action sheet is open, a button's number answers it. Otherwise a menu
+        /// entry's number opens that entry, "#N" taps and "#N text" types into the page's control
+        /// N, "back" is the back button, an empty line prints the page in front with its controls,
+        /// and anything else prints the menu.
         /// </summary>
-        private static void Tap(MainMDPage page, string input)
+        private static void Tap(HostPlatform platform, MainMDPage page, string input)
         {
             var menu = ((MainMDPageMaster)page.Master).ListView;
             var item = menu.ItemsSource.Cast<MDPageMenuItem>().FirstOrDefault(entry => $"{entry.Id}" == input);
+            if (platform.Answer(input))
+                return;
             if (item != null)
                 menu.SelectedItem = item;
+            else if (input.StartsWith("#"))
+                platform.Touch(input);
+            else if (input == "back")
+                page.SendBackButtonPressed();
             else if (input.Length == 0)
-                HostPlatform.Print(((NavigationPage)page.Detail).CurrentPage);
+                platform.Print(((NavigationPage)page.Detail).CurrentPage);
             else
                 PrintMenu(page);
         }

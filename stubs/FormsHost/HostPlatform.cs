@@ -1,10 +1,12 @@
 // Stand-in for the Xamarin.Forms platform that a phone gives, since no phone platform runs on this
 // host and no renderer draws the pages. It holds what Forms asks its platform for: the main thread
 // (a queue that Run works through on the thread that calls it), timers, named font sizes, a rough
-// text size in place of a native control's, the system resources and the store of
-// Application.Properties, kept in a file. In place of the renderers, Show lays pages out on a
-// phone-sized screen and tells them when they appear and disappear, Print writes a page's texts
-// to the console, and alerts are written there and closed.
+// text size and a picture's pixel size in place of a native control's, the system resources and
+// the store of Application.Properties, kept in a file. In place of the renderers and the touch
+// screen, Show lays pages out on a phone-sized screen and tells them when they appear and
+// disappear, Print writes a page's texts to the console and numbers what can be tapped or typed
+// into, Touch taps or types into one of them, and alerts and action sheets are written there:
+// those that ask a question wait for Answer, the others are closed.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -16,6 +18,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using SkiaSharp;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -25,6 +28,8 @@ namespace FormsHost
     {
         readonly BlockingCollection<Action> _queue = new BlockingCollection<Action>();
         readonly string _propertiesFile;
+        readonly List<object> _controls = new List<object>();
+        (string[] Buttons, Action<string> Choose) _question;
         Thread _mainThread;
 
         /// <summary>The size of a phone's screen, on which pages are laid out.</summary>
@@ -40,13 +45,48 @@ namespace FormsHost
             _mainThread = Thread.CurrentThread;
             Device.PlatformServices = this;
             Device.SetIdiom(TargetIdiom.Phone);
+            Device.Info = new HostDeviceInfo();
             DependencyService.RegisterSingleton<ISystemResourcesProvider>(this);
             DependencyService.RegisterSingleton<IDeserializer>(this);
             MessagingCenter.Subscribe<Page, AlertArguments>(this, "Xamarin.SendAlert", (page, alert) =>
             {
                 Console.WriteLine($"Alert: {alert.Title} {alert.Message}");
-                alert.SetResult(false);
+                if (alert.Accept == null)
+                    alert.SetResult(false);
+                else
+                    Ask(new[] { alert.Accept, alert.Cancel }, answer => alert.SetResult(answer == alert.Accept));
             });
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, "Xamarin.ShowActionSheet", (page, sheet) =>
+            {
+                Console.WriteLine($"Choose: {sheet.Title}");
+                Ask(sheet.Buttons.Append(sheet.Destruction).Append(sheet.Cancel).Where(button => button != null).ToArray(), sheet.SetResult);
+            });
+        }
+
+        void Ask(string[] buttons, Action<string> choose)
+        {
+            for (int i = 0; i < buttons.Length; i++)
+                Console.WriteLine($"{i + 1}: {buttons[i]}");
+            _question = (buttons, choose);
+        }
+
+        /// <summary>
+        /// Answers the open alert or action sheet with the number of one of its buttons, or asks
+        /// again; false when none is open.
+        /// </summary>
+        public bool Answer(string input)
+        {
+            var question = _question;
+            if (question.Buttons == null)
+                return false;
+            if (int.TryParse(input, out int number) && number >= 1 && number <= question.Buttons.Length)
+            {
+                _question = default;
+                question.Choose(question.Buttons[number - 1]);
+            }
+            else
+                Ask(question.Buttons, question.Choose);
+            return true;
         }
 
         /// <summary>
@@ -65,6 +105,15 @@ namespace FormsHost
 
         void Appear(Page page)
         {
+            // As a renderer does, so that Forms measures the page's views through this platform
+            // and shows the page's alerts.
+            foreach (var visual in new[] { page }.Concat(page.Descendants()).OfType<VisualElement>())
+                visual.IsPlatformEnabled = true;
+            page.DescendantAdded += (sender, e) =>
+            {
+                if (e.Element is VisualElement visual)
+                    visual.IsPlatformEnabled = true;
+            };
             page.Layout(Screen);
             page.SendAppearing();
             if (page is FlyoutPage flyout)
@@ -97,16 +146,77 @@ namespace FormsHost
             }
         }
 
-        /// <summary>Writes the texts and list items of the element and all within it.</summary>
-        public static void Print(Element element)
+        /// <summary>
+        /// Writes the texts of the page and all within it that is shown and enabled, and numbers
+        /// its toolbar items, entries, list rows and the views that take taps.
+        /// </summary>
+        public void Print(Page page)
         {
-            if (element is Label label && !string.IsNullOrEmpty(label.Text))
-                Console.WriteLine(label.Text);
-            if (element is ListView list && list.ItemsSource != null)
-                foreach (var item in list.ItemsSource)
-                    Console.WriteLine($"- {item}");
-            foreach (var child in ((IElementController)element).LogicalChildren)
-                Print(child);
+            _controls.Clear();
+            foreach (var item in page.ToolbarItems)
+                PrintControl(item, item.Text);
+            Print((Element)page);
+        }
+
+        void Print(Element element)
+        {
+            if (element is VisualElement visual && (!visual.IsVisible || !visual.IsEnabled))
+                return;
+            var text = (element as Label)?.Text ?? ((element as Image)?.Source as FileImageSource)?.File;
+            if (element is Entry entry)
+                PrintControl(entry, $"{entry.Text} ({entry.Placeholder})");
+            else if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
+                PrintControl(view, text);
+            else if (element is Label && !string.IsNullOrEmpty(text))
+                Console.WriteLine(text);
+            if (element is ListView list)
+                for (int i = 0; i < list.TemplatedItems.Count; i++)
+                {
+                    var cell = list.TemplatedItems[i];
+                    PrintControl((list, i, cell), $"- {cell.BindingContext}");
+                    if (cell is ViewCell row)
+                        Print(row.View);
+                }
+            else
+                foreach (var child in ((IElementController)element).LogicalChildren)
+                    Print(child);
+        }
+
+        void PrintControl(object control, string text)
+        {
+            _controls.Add(control);
+            Console.WriteLine($"[#{_controls.Count}] {text}");
+        }
+
+        /// <summary>
+        /// Takes "#N" or "#N text" for the control numbered N by the last Print: taps it, or types
+        /// the text into it.
+        /// </summary>
+        public void Touch(string input)
+        {
+            var parts = input.TrimStart('#').Split(' ', 2);
+            if (!int.TryParse(parts[0], out int number) || number < 1 || number > _controls.Count)
+            {
+                Console.WriteLine("No such control; an empty line lists them.");
+                return;
+            }
+            switch (_controls[number - 1])
+            {
+                case ToolbarItem item:
+                    ((IMenuItemController)item).Activate();
+                    break;
+                case Entry entry:
+                    entry.Text = parts.Length > 1 ? parts[1] : "";
+                    entry.SendCompleted();
+                    break;
+                case ValueTuple<ListView, int, Cell> row:
+                    ((IListViewController)row.Item1).NotifyRowTapped(row.Item2, row.Item3);
+                    break;
+                case View view:
+                    foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>())
+                        tap.SendTapped(view);
+                    break;
+            }
         }
 
         /// <summary>
@@ -187,11 +297,14 @@ namespace FormsHost
         public void QuitApplication() => _queue.CompleteAdding();
 
         /// <summary>
-        /// With no native control to measure, a text takes 0.6 of its font size a character and
-        /// 1.4 of it a line; other views ask for no room of their own.
+        /// With no native control to measure, a picture takes its pixel size, a text 0.6 of its
+        /// font size a character and 1.4 of it a line; other views ask for no room of their own.
         /// </summary>
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint)
         {
+            if ((view as Image)?.Source is FileImageSource picture)
+                using (var codec = SKCodec.Create(picture.File))
+                    return new SizeRequest(codec == null ? new Size(0, 0) : new Size(codec.Info.Width, codec.Info.Height));
             var text = (view as Label)?.Text ?? (view as Button)?.Text ?? (view as Entry)?.Text;
             if (text == null)
                 return new SizeRequest(new Size(0, 0));
@@ -218,6 +331,16 @@ namespace FormsHost
             using (var stream = File.Create(_propertiesFile))
                 new DataContractSerializer(typeof(Dictionary<string, object>)).WriteObject(stream, new Dictionary<string, object>(properties));
             return Task.CompletedTask;
+        }
+
+        /// <summary>The phone's screen, at one pixel a unit.</summary>
+        class HostDeviceInfo : DeviceInfo
+        {
+            public override Size PixelScreenSize => Screen.Size;
+
+            public override Size ScaledScreenSize => Screen.Size;
+
+            public override double ScalingFactor => 1;
         }
 
         /// <summary>Drives Forms animations at about 60 frames a second.</summary>

@@ -16,22 +16,36 @@ namespace Tests
         [Fact]
         public void StartShowsMainPageWithInitialValuesAndOperatorFromProperties()
         {
-            var dataFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            var platform = Program.CreatePlatform(dataFolder, null, null);
-            platform.SerializePropertiesAsync(new Dictionary<string, object>
+            AppHost.Platform.SerializePropertiesAsync(new Dictionary<string, object>
             {
                 ["InitialValues"] = SerializeHelper.SerializeToString(new SolmedexInitialValues { Distance0 = 120, IdEngine = "M-7" }),
                 ["Operator"] = SerializeHelper.SerializeToString(new SolmedexOperator { Name = "Petrov" })
             }).Wait();
 
-            var app = Program.StartApp(platform);
+            var page = AppHost.Start();
 
-            var page = Assert.IsType<MainMDPage>(app.MainPage);
             Assert.IsType<MainMDPageMaster>(page.Master);
             Assert.IsType<FileExplorerPage>(((NavigationPage)page.Detail).CurrentPage);
             Assert.Equal(120, StaticSettings.InitialValues.Distance0);
             Assert.Equal("M-7", StaticSettings.InitialValues.IdEngine);
             Assert.Equal("Petrov", StaticSettings.Operator.Name);
+        }
+
+        [Fact]
+        public void SettingsEditedBeforeSleepAreReadBackByTheNextStart()
+        {
+            var main = AppHost.Start();
+            AppHost.Type(AppHost.Entries(AppHost.Open(main, 0))[0], "77");
+            AppHost.Type(AppHost.Entries(AppHost.Open(main, 2))[0], "Ivanov");
+            main.SendDisappearing();
+            Application.Current.SendSleep();
+            StaticSettings.InitialValues = new SolmedexInitialValues();
+            StaticSettings.Operator = new SolmedexOperator();
+
+            AppHost.Start();
+
+            Assert.Equal(77, StaticSettings.InitialValues.Distance0);
+            Assert.Equal("Ivanov", StaticSettings.Operator.Name);
         }
     }
 }

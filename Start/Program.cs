@@ -86,10 +86,10 @@ namespace MeltaRa.Start
         /// </summary>
         private static void Tap(HostPlatform platform, MainMDPage page, string input)
         {
-            var menu = ((MainMDPageMaster)page.Master).ListView;
-            var item = menu.ItemsSource.Cast<MDPageMenuItem>().FirstOrDefault(entry => $"{entry.Id}" == input);
             if (platform.Answer(input))
                 return;
+            var menu = ((MainMDPageMaster)page.Master).ListView;
+            var item = menu.ItemsSource.Cast<MDPageMenuItem>().FirstOrDefault(entry => $"{entry.Id}" == input);
             if (item != null)
                 menu.SelectedItem = item;
             else if (input.StartsWith("#"))

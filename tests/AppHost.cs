@@ -64,8 +64,7 @@ namespace Tests
         {
             var view = page.FindByName<View>(name) ?? page.Descendants().OfType<View>()
                 .First(shown => (shown as Label)?.Text == name || ((shown as Image)?.Source as FileImageSource)?.File == name);
-            foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>())
-                tap.SendTapped(view);
+            HostPlatform.Tap(view);
         }
 
         public static void Menu(Page page) => ((IMenuItemController)page.ToolbarItems[0]).Activate();
@@ -73,11 +72,5 @@ namespace Tests
         /// <summary>The page's entries from top to bottom.</summary>
         public static Entry[] Entries(Element element) =>
             ((IElementController)element).LogicalChildren.SelectMany(child => child is Entry entry ? new[] { entry } : Entries(child)).ToArray();
-
-        public static void Type(Entry entry, string text)
-        {
-            entry.Text = text;
-            entry.SendCompleted();
-        }
     }
 }

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using FormsHost;
 using MeltaRa.Models;
 using MeltaRa.Views;
 using SkiaSharp;
@@ -25,20 +26,20 @@ namespace Tests
                     painted = bitmap.Pixels.Count(pixel => pixel.Alpha != 0);
             };
 
-            AppHost.Type(entries[0], "120");
-            AppHost.Type(entries[1], "300");
-            AppHost.Type(entries[3], "2");
-            AppHost.Type(entries[5], "Pump-1");
+            HostPlatform.Type(entries[0], "120");
+            HostPlatform.Type(entries[1], "300");
+            HostPlatform.Type(entries[3], "2");
+            HostPlatform.Type(entries[5], "Pump-1");
             AppHost.Menu(page);
             AppHost.Platform.Answer("2");
-            AppHost.Type(page.FindByName<Entry>("entryFileName"), "pump");
+            HostPlatform.Type(page.FindByName<Entry>("entryFileName"), "pump");
             AppHost.Tap(page, "Ok");
 
             Assert.True(painted > 0);
             var model = SerializeHelper.DeserializeFile<SolmedexInitialValues>(Path.Combine(AppHost.DataFolder, "Models", "pump.civ"));
             Assert.Equal((120, 300, 2, "Pump-1"), (model.Distance0, model.Distance1, model.AngularError, model.IdEngine));
 
-            AppHost.Type(entries[0], "5");
+            HostPlatform.Type(entries[0], "5");
             AppHost.Menu(page);
             AppHost.Platform.Answer("1");
             var explorer = (FileExplorerPage)AppHost.Front(main);
@@ -66,7 +67,7 @@ namespace Tests
             AppHost.Menu(page);
             AppHost.Platform.Answer("2");
             Assert.True(page.FindByName<Frame>("FrameSaveAs").IsVisible);
-            AppHost.Type(page.FindByName<Entry>("entryFileName"), " ");
+            HostPlatform.Type(page.FindByName<Entry>("entryFileName"), " ");
             AppHost.Tap(page, "Ok");
 
             Assert.Equal(models, FileExplorer.LoadPublicModels().Length);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using FormsHost;
 using MeltaRa.Models;
 using MeltaRa.Views;
 using SolmedexLibrary;
@@ -19,8 +20,8 @@ namespace Tests
             var page = AppHost.Open(main, 2);
             var entries = AppHost.Entries(page);
 
-            AppHost.Type(entries[0], "Sidorov");
-            AppHost.Type(entries[1], "Vector");
+            HostPlatform.Type(entries[0], "Sidorov");
+            HostPlatform.Type(entries[1], "Vector");
             AppHost.Tap(page, "IconImg");
             AppHost.Open(main, 0);
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using FormsHost;
 using MeltaRa;
 using MeltaRa.Models;
 using MeltaRa.Start;
@@ -35,8 +36,8 @@ namespace Tests
         public void SettingsEditedBeforeSleepAreReadBackByTheNextStart()
         {
             var main = AppHost.Start();
-            AppHost.Type(AppHost.Entries(AppHost.Open(main, 0))[0], "77");
-            AppHost.Type(AppHost.Entries(AppHost.Open(main, 2))[0], "Ivanov");
+            HostPlatform.Type(AppHost.Entries(AppHost.Open(main, 0))[0], "77");
+            HostPlatform.Type(AppHost.Entries(AppHost.Open(main, 2))[0], "Ivanov");
             main.SendDisappearing();
             Application.Current.SendSleep();
             StaticSettings.InitialValues = new SolmedexInitialValues();

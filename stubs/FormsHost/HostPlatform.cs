@@ -105,15 +105,18 @@ namespace FormsHost
 
         void Appear(Page page)
         {
-            // As a renderer does, so that Forms measures the page's views through this platform
-            // and shows the page's alerts.
-            foreach (var visual in new[] { page }.Concat(page.Descendants()).OfType<VisualElement>())
-                visual.IsPlatformEnabled = true;
-            page.DescendantAdded += (sender, e) =>
+            // As a renderer does the first time, so that Forms measures the page's views through
+            // this platform and shows the page's alerts.
+            if (!page.IsPlatformEnabled)
             {
-                if (e.Element is VisualElement visual)
+                foreach (var visual in new[] { page }.Concat(page.Descendants()).OfType<VisualElement>())
                     visual.IsPlatformEnabled = true;
-            };
+                page.DescendantAdded += (sender, e) =>
+                {
+                    if (e.Element is VisualElement visual)
+                        visual.IsPlatformEnabled = true;
+                };
+            }
             page.Layout(Screen);
             page.SendAppearing();
             if (page is FlyoutPage flyout)
@@ -206,17 +209,29 @@ namespace FormsHost
                     ((IMenuItemController)item).Activate();
                     break;
                 case Entry entry:
-                    entry.Text = parts.Length > 1 ? parts[1] : "";
-                    entry.SendCompleted();
+                    Type(entry, parts.Length > 1 ? parts[1] : "");
                     break;
                 case ValueTuple<ListView, int, Cell> row:
                     ((IListViewController)row.Item1).NotifyRowTapped(row.Item2, row.Item3);
                     break;
                 case View view:
-                    foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>())
-                        tap.SendTapped(view);
+                    Tap(view);
                     break;
             }
+        }
+
+        /// <summary>Types the text into the entry and finishes it, as with the Enter key.</summary>
+        public static void Type(Entry entry, string text)
+        {
+            entry.Text = text;
+            entry.SendCompleted();
+        }
+
+        /// <summary>Taps the view, or double taps it where a double tap is awaited.</summary>
+        public static void Tap(View view)
+        {
+            foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>())
+                tap.SendTapped(view);
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ using MeltaRa;
 using MeltaRa.Models;
 using MeltaRa.Start;
 using SkiaSharp;
+using SkiaSharp.Views.Forms;
 using Xamarin.Forms;
 using Xunit;
 
@@ -22,7 +23,8 @@ namespace Tests
     {
         public static readonly string DataFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 
-        public static readonly HostPlatform Platform = Program.CreatePlatform(DataFolder, null, null);
+        /// <summary>The broadcasts of the sample feed that the start ships, replayed as a radio hears them.</summary>
+        public static readonly HostPlatform Platform = Program.CreatePlatform(DataFolder, Path.Combine(AppContext.BaseDirectory, "broadcasts.txt"), null);
 
         /// <summary>
         /// Starts a new App with the test's thread as the main thread. Without a synchronization
@@ -33,6 +35,28 @@ namespace Tests
             Platform.Run(new CancellationToken(true));
             SynchronizationContext.SetSynchronizationContext(null);
             return (MainMDPage)Program.StartApp(Platform).MainPage;
+        }
+
+        /// <summary>
+        /// Runs what comes to the main thread, as broadcasts do, until done holds or ten seconds
+        /// have passed.
+        /// </summary>
+        public static void Pump(Func<bool> done)
+        {
+            var stop = new CancellationTokenSource(TimeSpan.FromSeconds(10));
+            void Check()
+            {
+                if (stop.IsCancellationRequested)
+                    return;
+                if (done())
+                    stop.Cancel();
+                else
+                    Platform.BeginInvokeOnMainThread(Check);
+            }
+            Platform.BeginInvokeOnMainThread(Check);
+            Platform.Run(stop.Token);
+            SynchronizationContext.SetSynchronizationContext(null);
+            Assert.True(done());
         }
 
         /// <summary>Picks the menu entry, as Program does for its number.</summary>
@@ -65,6 +89,22 @@ namespace Tests
             var view = page.FindByName<View>(name) ?? page.Descendants().OfType<View>()
                 .First(shown => (shown as Label)?.Text == name || ((shown as Image)?.Source as FileImageSource)?.File == name);
             HostPlatform.Tap(view);
+        }
+
+        /// <summary>Paints the page's canvas, as a renderer does when it redraws, and counts the pixels drawn.</summary>
+        public static int Paint(Page page)
+        {
+            var painted = 0;
+            var canvas = page.FindByName<SKCanvasView>("SkiaCanvasView");
+            EventHandler<SKPaintSurfaceEventArgs> count = (sender, e) =>
+            {
+                using (var bitmap = SKBitmap.FromImage(e.Surface.Snapshot()))
+                    painted = bitmap.Pixels.Count(pixel => pixel.Alpha != 0);
+            };
+            canvas.PaintSurface += count;
+            canvas.InvalidateSurface();
+            canvas.PaintSurface -= count;
+            return painted;
         }
 
         public static void Menu(Page page) => ((IMenuItemController)page.ToolbarItems[0]).Activate();

@@ -151,7 +151,8 @@ namespace FormsHost
 
         /// <summary>
         /// Writes the texts of the page and all within it that is shown and enabled, and numbers
-        /// its toolbar items, entries, list rows and the views that take taps.
+        /// its toolbar items, entries, list rows and the views that take taps, marking those
+        /// that are disabled.
         /// </summary>
         public void Print(Page page)
         {
@@ -163,13 +164,18 @@ namespace FormsHost
 
         void Print(Element element)
         {
-            if (element is VisualElement visual && (!visual.IsVisible || !visual.IsEnabled))
+            var visual = element as VisualElement;
+            if (visual != null && !visual.IsVisible)
                 return;
+            // A disabled control keeps its number, so that it can be tapped once it is enabled.
+            var disabled = visual != null && !visual.IsEnabled ? " (disabled)" : "";
             var text = (element as Label)?.Text ?? ((element as Image)?.Source as FileImageSource)?.File;
             if (element is Entry entry)
-                PrintControl(entry, $"{entry.Text} ({entry.Placeholder})");
+                PrintControl(entry, $"{entry.Text} ({entry.Placeholder}){disabled}");
             else if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
-                PrintControl(view, text);
+                PrintControl(view, text + disabled);
+            else if (disabled.Length > 0)
+                return;
             else if (element is Label && !string.IsNullOrEmpty(text))
                 Console.WriteLine(text);
             if (element is ListView list)
@@ -220,16 +226,26 @@ namespace FormsHost
             }
         }
 
-        /// <summary>Types the text into the entry and finishes it, as with the Enter key.</summary>
+        /// <summary>
+        /// Types the text into the entry and finishes it, as with the Enter key; a disabled entry
+        /// takes no text.
+        /// </summary>
         public static void Type(Entry entry, string text)
         {
+            if (!entry.IsEnabled)
+                return;
             entry.Text = text;
             entry.SendCompleted();
         }
 
-        /// <summary>Taps the view, or double taps it where a double tap is awaited.</summary>
+        /// <summary>
+        /// Taps the view, or double taps it where a double tap is awaited; a disabled view takes
+        /// no taps.
+        /// </summary>
         public static void Tap(View view)
         {
+            if (!view.IsEnabled)
+                return;
             foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>())
                 tap.SendTapped(view);
         }

@@ -66,7 +66,12 @@ namespace Tests
 
             var list = status.FindByName<ListView>("AddressListView");
             ((IListViewController)list).NotifyRowTapped(1, list.TemplatedItems[1]);
-            AppHost.Pump(() => status.Sample.AngleDegrees == "12.5 °");
+            list.BeginRefresh();
+            Assert.Empty(status.Items);
+            AppHost.Tap(status, "LabelNextStep");
+            Assert.Same(status, AppHost.Front(main));
+            AppHost.Pump(() => status.Items.Count == 2 && status.Sample.AngleDegrees == "12.5 °");
+            Assert.False(list.IsRefreshing);
             Assert.Equal(("64 %", $"5000 {Resource.mkm}"), (status.Sample.ChargePercent, status.Sample.Channel0mkm));
             AppHost.Tap(status, "LabelNextStep");
 

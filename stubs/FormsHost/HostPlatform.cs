@@ -178,6 +178,8 @@ namespace FormsHost
                 return;
             else if (element is Label && !string.IsNullOrEmpty(text))
                 Console.WriteLine(text);
+            if (element is ListView refreshed && refreshed.IsPullToRefreshEnabled)
+                PrintControl(refreshed, "(pull to refresh)");
             if (element is ListView list)
                 for (int i = 0; i < list.TemplatedItems.Count; i++)
                 {
@@ -216,6 +218,9 @@ namespace FormsHost
                     break;
                 case Entry entry:
                     Type(entry, parts.Length > 1 ? parts[1] : "");
+                    break;
+                case ListView list:
+                    list.BeginRefresh();
                     break;
                 case ValueTuple<ListView, int, Cell> row:
                     ((IListViewController)row.Item1).NotifyRowTapped(row.Item2, row.Item3);

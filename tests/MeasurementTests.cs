@@ -91,7 +91,7 @@ namespace Tests
             Assert.True(AppHost.Paint(page) > 0);
             AppHost.Tap(page, Resource.Complete);
 
-            var shown = Assert.IsType<ReportWebPage>(AppHost.Front(main));
+            Assert.IsType<ReportWebPage>(AppHost.Front(main));
             var report = SerializeHelper.DeserializeFile<SolmedexReport>(NewestReport());
             Assert.Equal("196:127:81:10:18:1", report.SelectedDevice.AddressString);
             // asin(-30/300) less the mean of asin(70/300) at 90 and asin(-140/300) at -90 degrees.

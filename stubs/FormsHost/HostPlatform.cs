@@ -178,9 +178,10 @@ namespace FormsHost
                 return;
             else if (element is Label && !string.IsNullOrEmpty(text))
                 Console.WriteLine(text);
-            if (element is ListView refreshed && refreshed.IsPullToRefreshEnabled)
-                PrintControl(refreshed, "(pull to refresh)");
             if (element is ListView list)
+            {
+                if (list.IsPullToRefreshEnabled)
+                    PrintControl(list, "(pull to refresh)");
                 for (int i = 0; i < list.TemplatedItems.Count; i++)
                 {
                     var cell = list.TemplatedItems[i];
@@ -188,6 +189,7 @@ namespace FormsHost
                     if (cell is ViewCell row)
                         Print(row.View);
                 }
+            }
             else
                 foreach (var child in ((IElementController)element).LogicalChildren)
                     Print(child);

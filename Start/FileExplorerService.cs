@@ -48,7 +48,7 @@ namespace MeltaRa.Start
         {
         }
 
-        private static string GetImagePath(string fileName)
+        internal static string GetImagePath(string fileName)
         {
             return Path.Combine(AppContext.BaseDirectory, "Resources", fileName);
         }

@@ -1,5 +1,6 @@
 /*
- * The host's IPDFHandler: the TrueType fonts installed on this machine.
+ * The host's IPDFHandler: the TrueType fonts installed on this machine, and the app's pictures
+ * shipped beside it.
  */
 using System.IO;
 using PdfSharp.Xamarin.Forms.Contracts;
@@ -13,6 +14,11 @@ namespace MeltaRa.Start
         public string[] GetFontFiles()
         {
             return Directory.Exists(FontFolder) ? Directory.GetFiles(FontFolder, "*.ttf", SearchOption.AllDirectories) : new string[0];
+        }
+
+        public string GetImagePath(string fileName)
+        {
+            return FileExplorerService.GetImagePath(fileName);
         }
     }
 }

@@ -62,6 +62,8 @@ namespace MeltaRa.Start
         public static HostPlatform CreatePlatform(string dataFolder, string feedFile, string culture)
         {
             var platform = new HostPlatform(Path.Combine(dataFolder, "PropertyStore.forms"));
+            // A phone gives the app a personal documents folder, where the report's picture is drawn.
+            Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.Create);
             DependencyService.RegisterSingleton<ILocalize>(new Localize(culture));
             DependencyService.RegisterSingleton<IFileExplorer>(new FileExplorerService(dataFolder));
             DependencyService.RegisterSingleton<IPDFHandler>(new PdfHandler());

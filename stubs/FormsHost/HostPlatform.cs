@@ -4,18 +4,21 @@
 // text size and a picture's pixel size in place of a native control's, the system resources and
 // the store of Application.Properties, kept in a file. In place of the renderers and the touch
 // screen, Show lays pages out on a phone-sized screen and tells them when they appear and
-// disappear, Print writes a page's texts to the console and numbers what can be tapped or typed
-// into, Touch taps or types into one of them, and alerts and action sheets are written there:
-// those that ask a question wait for Answer, the others are closed.
+// disappear, Print writes a page's texts, a web view's page among them, to the console and
+// numbers what can be tapped or typed into, Touch taps or types into one of them, and alerts and
+// action sheets are written there: those that ask a question wait for Answer, the others are
+// closed.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using SkiaSharp;
@@ -170,14 +173,16 @@ namespace FormsHost
             // A disabled control keeps its number, so that it can be tapped once it is enabled.
             var disabled = visual != null && !visual.IsEnabled ? " (disabled)" : "";
             var text = (element as Label)?.Text ?? ((element as Image)?.Source as FileImageSource)?.File;
-            if (element is Entry entry)
-                PrintControl(entry, $"{entry.Text} ({entry.Placeholder}){disabled}");
+            if (element is InputView input)
+                PrintControl(input, $"{input.Text} ({input.Placeholder}){disabled}");
             else if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
                 PrintControl(view, text + disabled);
             else if (disabled.Length > 0)
                 return;
             else if (element is Label && !string.IsNullOrEmpty(text))
                 Console.WriteLine(text);
+            else if ((element as WebView)?.Source is HtmlWebViewSource page)
+                Console.WriteLine(TextOf(page.Html));
             if (element is ListView list)
             {
                 if (list.IsPullToRefreshEnabled)
@@ -193,6 +198,18 @@ namespace FormsHost
             else
                 foreach (var child in ((IElementController)element).LogicalChildren)
                     Print(child);
+        }
+
+        /// <summary>
+        /// The text of an HTML page: headings, paragraphs, breaks and table rows on lines of their
+        /// own, cells apart, and a picture as its file name.
+        /// </summary>
+        static string TextOf(string html)
+        {
+            var text = Regex.Replace(html, "<style>.*?</style>|<(/?\\w*)(?:[^>]*?src=\"([^\"]*)\")?[^>]*>", tag =>
+                tag.Groups[1].Value == "img" ? $" {Path.GetFileName(tag.Groups[2].Value)} " :
+                tag.Groups[1].Value.TrimStart('/') is "h2" or "p" or "br" or "tr" ? "\n" : tag.Groups[1].Value == "/td" ? " | " : "");
+            return string.Join("\n", WebUtility.HtmlDecode(text).Split('\n').Select(line => line.Trim(' ', '|', '\u00a0')).Where(line => line.Length > 0));
         }
 
         void PrintControl(object control, string text)
@@ -218,8 +235,8 @@ namespace FormsHost
                 case ToolbarItem item:
                     ((IMenuItemController)item).Activate();
                     break;
-                case Entry entry:
-                    Type(entry, parts.Length > 1 ? parts[1] : "");
+                case InputView field:
+                    Type(field, parts.Length > 1 ? parts[1] : "");
                     break;
                 case ListView list:
                     list.BeginRefresh();
@@ -234,15 +251,16 @@ namespace FormsHost
         }
 
         /// <summary>
-        /// Types the text into the entry and finishes it, as with the Enter key; a disabled entry
-        /// takes no text.
+        /// Types the text into the entry or editor and finishes it, as with the Enter key; a
+        /// disabled one takes no text.
         /// </summary>
-        public static void Type(Entry entry, string text)
+        public static void Type(InputView input, string text)
         {
-            if (!entry.IsEnabled)
+            if (!input.IsEnabled)
                 return;
-            entry.Text = text;
-            entry.SendCompleted();
+            input.Text = text;
+            (input as Entry)?.SendCompleted();
+            (input as Editor)?.SendCompleted();
         }
 
         /// <summary>

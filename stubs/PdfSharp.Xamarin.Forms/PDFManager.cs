@@ -1,8 +1,11 @@
 // Stand-in for PdfSharp.Xamarin.Forms, which no registry serves. It holds only what the app calls:
-// Init, which sets PdfSharpCore's font resolver from the platform's IPDFHandler before fonts are
-// made, and the IPDFHandler contract.
+// Init, which sets PdfSharpCore's font resolver and picture source from the platform's IPDFHandler
+// before fonts and pictures are made, and the IPDFHandler contract.
+using System.IO;
+using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
 using PdfSharpCore.Fonts;
 using PdfSharpCore.Utils;
+using SixLabors.ImageSharp.PixelFormats;
 
 namespace PdfSharp.Xamarin.Forms
 {
@@ -11,12 +14,13 @@ namespace PdfSharp.Xamarin.Forms
         static IFontResolver _fontResolver;
 
         /// <summary>
-        /// Sets the given font resolver, or with none PdfSharpCore's own resolver that also knows
-        /// the platform's font files. PdfSharpCore refuses a new resolver once it has made a font,
-        /// so later calls keep the first.
+        /// Lets pictures be named as the app's own, and sets the given font resolver, or with none
+        /// PdfSharpCore's own resolver that also knows the platform's font files. PdfSharpCore
+        /// refuses a new resolver once it has made a font, so later calls keep the first.
         /// </summary>
         public static void Init(Contracts.IPDFHandler handler, IFontResolver fontResolver)
         {
+            ImageSource.ImageSourceImpl = new PlatformImageSource(handler);
             if (_fontResolver != null)
                 return;
             if (fontResolver == null)
@@ -25,6 +29,20 @@ namespace PdfSharp.Xamarin.Forms
                 fontResolver = new FontResolver();
             }
             GlobalFontSettings.FontResolver = _fontResolver = fontResolver;
+        }
+
+        /// <summary>Reads a picture from its path, or, named without a folder, the app's own picture.</summary>
+        class PlatformImageSource : ImageSharpImageSource<Rgba32>
+        {
+            readonly Contracts.IPDFHandler _handler;
+
+            public PlatformImageSource(Contracts.IPDFHandler handler)
+            {
+                _handler = handler;
+            }
+
+            protected override IImageSource FromFileImpl(string path, int? quality = 75) =>
+                base.FromFileImpl(Path.GetFileName(path) == path ? _handler.GetImagePath(path) : path, quality);
         }
     }
 }
@@ -36,5 +54,8 @@ namespace PdfSharp.Xamarin.Forms.Contracts
     {
         /// <summary>Paths of the platform's font files.</summary>
         string[] GetFontFiles();
+
+        /// <summary>Path of the app's picture of that name.</summary>
+        string GetImagePath(string fileName);
     }
 }

@@ -251,7 +251,7 @@ namespace FormsHost
         }
 
         /// <summary>
-        /// Types the text into the entry or editor and finishes it, as with the Enter key; a
+        /// Types the text into the entry or editor and finishes an entry, as with the Enter key; a
         /// disabled one takes no text.
         /// </summary>
         public static void Type(InputView input, string text)
@@ -260,7 +260,6 @@ namespace FormsHost
                 return;
             input.Text = text;
             (input as Entry)?.SendCompleted();
-            (input as Editor)?.SendCompleted();
         }
 
         /// <summary>

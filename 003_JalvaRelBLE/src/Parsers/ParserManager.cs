@@ -3,9 +3,9 @@ namespace JalvaRel.BLE.Parsers
     public static class ParserManager
     {
         /// <summary>
-        /// The array is empty and cannot be replaced, so Items never yields a parser.
+        /// One parser per template key; SetValues picks the one whose DeviceKey matches.
         /// </summary>
-        static readonly ISignalParser[] items = new ISignalParser[0];
+        static readonly ISignalParser[] items = new ISignalParser[] { new OPNParser() };
 
         public static ISignalParser[] Items
         {

@@ -4,6 +4,7 @@ using FormsHost;
 using MeltaRa;
 using MeltaRa.Models;
 using MeltaRa.Views;
+using SkiaSharp;
 using SolmedexLibrary;
 using Xamarin.Forms;
 using Xunit;
@@ -97,6 +98,24 @@ namespace Tests
             // asin(-30/300) less the mean of asin(70/300) at 90 and asin(-140/300) at -90 degrees.
             Assert.Equal(1.42, report.StartResult.Vertical.Angle, 2);
             Assert.Null(report.FinalResult);
+        }
+
+        [Fact]
+        public void TheFaceBlinksNoMarkerWhenNoneIsPrompted()
+        {
+            string Face(SolmedexCalculation calculation, bool state)
+            {
+                using (var bitmap = new SKBitmap(1080, 1080))
+                using (var canvas = new SKCanvas(bitmap))
+                {
+                    CallaRen.SolmedexModelFace.DrawModel(canvas, bitmap.Info, calculation, 0, state);
+                    return string.Concat(bitmap.Pixels);
+                }
+            }
+
+            var prompting = new SolmedexCalculation(new SolmedexInitialValues());
+            Assert.NotEqual(Face(prompting, false), Face(prompting, true));
+            Assert.Equal(Face(null, false), Face(null, true));
         }
 
         [Fact]

@@ -62,13 +62,14 @@ namespace CallaRen
                 path.MoveTo(TransformRotate(89.0, 39.0));
                 path.LineTo(TransformRotate(240, 39.0));
 
+                using (SKPathEffect dash = SKPathEffect.CreateDash(new float[] { 12f, 6f, 2f, 6f }, 10f))
                 using (SKPaint paint = new SKPaint()
                 {
                     Style = SKPaintStyle.Stroke,
                     Color = SKColors.Black,
                     StrokeWidth = 2f,
                     StrokeCap = SKStrokeCap.Butt,
-                    PathEffect = SKPathEffect.CreateDash(new float[] { 12f, 6f, 2f, 6f }, 10f),
+                    PathEffect = dash,
                     IsAntialias = true,
                 })
                 {
@@ -151,13 +152,14 @@ namespace CallaRen
                 path.MoveTo(TransformRotate(89.0, 39.0));
                 path.LineTo(TransformRotate(240, 39.0));
 
+                using (SKPathEffect dash = SKPathEffect.CreateDash(new float[] { 12f, 6f, 2f, 6f }, 10f))
                 using (SKPaint paint = new SKPaint()
                 {
                     Style = SKPaintStyle.Stroke,
                     Color = SKColors.Black,
                     StrokeWidth = 2f,
                     StrokeCap = SKStrokeCap.Butt,
-                    PathEffect = SKPathEffect.CreateDash(new float[] { 12f, 6f, 2f, 6f }, 10f),
+                    PathEffect = dash,
                     IsAntialias = true,
                 })
                 {
@@ -271,13 +273,14 @@ namespace CallaRen
                 path.MoveTo(Transform(13.0, 39.0));
                 path.LineTo(Transform(81.0, 39.0));
 
+                using (SKPathEffect dash = SKPathEffect.CreateDash(new float[] { 12f, 6f, 2f, 6f }, 10f))
                 using (SKPaint paint = new SKPaint()
                 {
                     Style = SKPaintStyle.Stroke,
                     Color = SKColors.Black,
                     StrokeWidth = 2f,
                     StrokeCap = SKStrokeCap.Butt,
-                    PathEffect = SKPathEffect.CreateDash(new float[] { 12f, 6f, 2f, 6f }, 10f),
+                    PathEffect = dash,
                     IsAntialias = true,
                 })
                 {

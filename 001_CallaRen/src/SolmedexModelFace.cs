@@ -304,6 +304,9 @@ namespace CallaRen
 
             if (state)
             {
+                // A marker's path is set below only when angleStep prompts one; else nothing is
+                // outlined in white.
+                pathData = string.Empty;
                 // Exact comparison is valid because angleStep only ever holds the literals -90, 0,
                 // 90 or 1 set by the callers here.
                 if (angleStep == -90.0) // leftTriangle.

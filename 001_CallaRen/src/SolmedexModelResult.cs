@@ -389,18 +389,10 @@ namespace CallaRen
                 {
                     canvas.DrawRect(792.673f, 381.209f, 42.284f, 17.411f, paint);
                 }
-                // These apply the opposite rotation and then the opposite translation of the ones
-                // above, before the horizontal part is drawn. They use the same conditions, so the
-                // tilt and the shift are only undone when they were applied. Any change to the
-                // conditions or amounts above must be mirrored here.
-                if (solmedexResult.Vertical.Angle > 0)
-                {
-                    canvas.RotateDegrees(5, 493, 320);
-                }
-                if (solmedexResult.Vertical.Angle < 0)
-                {
-                    canvas.RotateDegrees(-5, 493, 320);
-                }
+                // These apply the opposite translation and then the opposite rotation of the ones
+                // above, in the reverse order, before the horizontal part is drawn. They use the
+                // same conditions, so the tilt and the shift are only undone when they were
+                // applied. Any change to the conditions or amounts above must be mirrored here.
                 if (solmedexResult.Vertical.Offset > 0)
                 {
                     canvas.Translate(0, 10);
@@ -408,6 +400,14 @@ namespace CallaRen
                 if (solmedexResult.Vertical.Offset < 0)
                 {
                     canvas.Translate(0, -10);
+                }
+                if (solmedexResult.Vertical.Angle > 0)
+                {
+                    canvas.RotateDegrees(5, 493, 320);
+                }
+                if (solmedexResult.Vertical.Angle < 0)
+                {
+                    canvas.RotateDegrees(-5, 493, 320);
                 }
                 // The horizontal part works the same way, pivoting about (428, 700). A positive
                 // offset moves it 10 units left and a negative one moves it right. Nothing undoes

@@ -101,10 +101,11 @@ namespace SolmedexLibrary
 
         public SolmedexBluetoothAddress Clone()
         {
-            // Clone copies the byte array, so the clone shares no storage with this object.
+            // Clone copies the byte array, so the clone shares no storage with this object; a null
+            // address stays null.
             return new SolmedexBluetoothAddress
             {
-                Address = Address.ToArray()
+                Address = Address?.ToArray()
             };
         }
     }

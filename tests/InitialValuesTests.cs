@@ -103,5 +103,20 @@ namespace Tests
 
             Assert.Null(StaticSettings.InitialValues.ImageUrl);
         }
+
+        [Fact]
+        public void APhotoLoadedFromTheGalleryIsCopiedAndTheGalleryKeepsIt()
+        {
+            var picture = AppHost.UsePicture();
+            var main = AppHost.Start();
+            var page = AppHost.Open(main, 0);
+            StaticSettings.InitialValues.ImageUrl = null;
+
+            AppHost.Tap(page, "ImagePhoto");
+            AppHost.Platform.Answer("2");
+
+            Assert.Equal(Path.Combine(AppHost.DataFolder, "DS-2 Images", "picture.png"), StaticSettings.InitialValues.ImageUrl);
+            Assert.True(File.Exists(picture));
+        }
     }
 }

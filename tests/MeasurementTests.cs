@@ -101,6 +101,28 @@ namespace Tests
         }
 
         [Fact]
+        public void RepeatOnAResumedReportCalculatesWithTheReportsInitialValues()
+        {
+            var main = AppHost.Start();
+            StaticSettings.InitialValues = new SolmedexInitialValues();
+            var report = new SolmedexReport
+            {
+                FileName = "resumed",
+                Operator = new SolmedexOperator(),
+                InitialValues = new SolmedexInitialValues { Distance0 = 100, Distance1 = 200, Distance2 = 300, OffsetError = 50 },
+                SelectedDevice = new SolmedexBluetoothAddress(new byte[] { 196, 127, 81, 10, 18, 1 })
+            };
+            main.Detail.Navigation.PushAsync(new LiteMeasurementPage(report));
+            var page = Capture((LiteMeasurementPage)AppHost.Front(main));
+            AppHost.Tap(page, Resource.Repeat);
+            Capture(page);
+            AppHost.Tap(page, Resource.Complete);
+
+            // The shifts grow with the report's distances, which the settings' zeros would drop.
+            Assert.Equal(-75.93, SerializeHelper.DeserializeFile<SolmedexReport>(NewestReport()).StartResult.Vertical.Shift1, 2);
+        }
+
+        [Fact]
         public void TheFaceBlinksNoMarkerWhenNoneIsPrompted()
         {
             string Face(SolmedexCalculation calculation, bool state)

@@ -88,7 +88,7 @@ namespace MeltaRa.Models
                     canvas.Flush();
                     canvas.Save();
                 }
-                using (var fileH = File.OpenWrite(locationsPath))
+                using (var fileH = File.Create(locationsPath))
                 using (var imageH = SKImage.FromBitmap(bitmap))
                     using (var data = imageH.Encode(SKEncodedImageFormat.Png, 100))
                         data.SaveTo(fileH);

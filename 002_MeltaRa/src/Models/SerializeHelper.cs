@@ -45,7 +45,7 @@ namespace MeltaRa.Models
         {
             var serializer = new XmlSerializer(typeof(T));
             // A missing file throws instead of producing a default object.
-            using (var reader = File.Open(path, FileMode.Open))
+            using (var reader = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.Read))
             using (var xmlReader = XmlReader.Create(reader, SafeReaderSettings))
             {
                 return (T)serializer.Deserialize(xmlReader);

@@ -36,12 +36,12 @@ namespace MeltaRa.Views
 
 		void Entry_Completed(object sender, EventArgs e)
 		{
-			// Parsing uses the current culture, and text that does not parse falls back to the
+			// Parsing uses the current culture, and text that does not parse is replaced by the
 			// last value set.
 			if (double.TryParse(entry.Text, out double val))
 				Text = val;
 			else
-				Text = Previous;
+				entry.Text = string.Format(ValueFormat, Previous);
 		}
 		public double Text
 		{

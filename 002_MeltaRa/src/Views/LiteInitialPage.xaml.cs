@@ -47,13 +47,14 @@ namespace MeltaRa.Views
             
             // Any Page can send this after it replaces StaticSettings.InitialValues. Raising the
             // notifications by name makes the Entry bindings, and the frames whose BindingContext
-            // is InitialValues, read the new object.
+            // is InitialValues, read the new object, and the sketch is drawn with its distances.
             MessagingCenter.Subscribe<Page>(this, "RefreshInitialValues", (sender) =>
             {
                 OnPropertyChanged("InitialValues");
                 OnPropertyChanged("Distance0");
                 OnPropertyChanged("Distance1");
                 OnPropertyChanged("Distance2");
+                UpdateCanvas();
             });
             
             // Requests a first paint so the sketch shows the distances already stored.
@@ -280,7 +281,7 @@ namespace MeltaRa.Views
 
         /// <summary>
         /// Follows the same steps as TakePhoto, but picks an existing image from the gallery
-        /// instead of using the camera.
+        /// instead of using the camera. The gallery's image is the user's, so it is kept.
         /// </summary>
         private async Task LoadPhoto()
         {
@@ -291,7 +292,6 @@ namespace MeltaRa.Views
                 var file = await CrossMedia.Current.PickPhotoAsync();
                 if (file == null) return;
                 string new_filename = FileExplorer.ReplaceToPublicImage(file.Path);
-                File.Delete(file.Path);
                 
                 InitialValues.ImageUrl = new_filename;
                 await DisplayAlert(Resource.FileLocation, new_filename, "OK");

@@ -309,7 +309,7 @@ namespace MeltaRa.Views
         }
 
         /// <summary>
-        /// Starts a new calculation from the static initial values and resets the target to -90.
+        /// Starts a new calculation from the report's initial values and resets the target to -90.
         /// The canvas is redrawn when the next sample arrives, because IsComplete is false again.
         /// </summary>
         void RepeatMasurements()
@@ -317,7 +317,7 @@ namespace MeltaRa.Views
             StackOfLables.IsVisible = false;
             LabelAddValue.IsVisible = true;
 
-            _solmedexCalculation = new SolmedexCalculation(StaticSettings.InitialValues, 3);
+            _solmedexCalculation = new SolmedexCalculation(_report.InitialValues, 3);
             _angleStep = -90;
         }
 

@@ -110,7 +110,6 @@ namespace Tests
             var picture = AppHost.UsePicture();
             var main = AppHost.Start();
             var page = AppHost.Open(main, 0);
-            StaticSettings.InitialValues.ImageUrl = null;
 
             AppHost.Tap(page, "ImagePhoto");
             AppHost.Platform.Answer("2");

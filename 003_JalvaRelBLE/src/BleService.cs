@@ -131,25 +131,28 @@ namespace JalvaRel.BLE
                 _databaseAdapter = value;
                 if (_databaseAdapter == null) return;
 
-                try
+                lock (_lock)
                 {
-                    _saveInfoCollection = _databaseAdapter.LoadDeviceInfo();
+                    try
+                    {
+                        _saveInfoCollection = _databaseAdapter.LoadDeviceInfo();
 
-                    _templates = _databaseAdapter.LoadTemplates();
-                    _templatesOverride = _databaseAdapter.LoadTemplatesOverride();
+                        _templates = _databaseAdapter.LoadTemplates();
+                        _templatesOverride = _databaseAdapter.LoadTemplatesOverride();
 
-                    // Must run after both the saved info and the templates have been loaded,
-                    // because it matches devices by template name.
-                    ResetDevices();
+                        // Must run after both the saved info and the templates have been loaded,
+                        // because it matches devices by template name.
+                        ResetDevices();
 
-                    // Only base template keys let broadcasts through. Override templates add no
-                    // keys.
-                    var keys = _templates.Items.Select(i => i.TemplateKey).Distinct().ToList();
+                        // Only base template keys let broadcasts through. Override templates add no
+                        // keys.
+                        var keys = _templates.Items.Select(i => i.TemplateKey).Distinct().ToList();
 
-                    _allowedKeys = keys.ToArray();
+                        _allowedKeys = keys.ToArray();
+                    }
+                    catch
+                    { }
                 }
-                catch
-                { }
             }
         }
 
@@ -191,25 +194,28 @@ namespace JalvaRel.BLE
         /// </summary>
         public void ResetDevices()
         {
-            _devices.Clear();
-
-            if (_saveInfoCollection != null)
+            lock (_lock)
             {
-                if (_templates != null)
-                {
-                    foreach (var dev in _saveInfoCollection.Items)
-                    {
-                        var template = AllTempales.FirstOrDefault(t => t.Name == dev.TemplateName);
+                _devices.Clear();
 
-                        if (template != null)
+                if (_saveInfoCollection != null)
+                {
+                    if (_templates != null)
+                    {
+                        foreach (var dev in _saveInfoCollection.Items)
                         {
-                            _devices.Add(new BleDevice
+                            var template = AllTempales.FirstOrDefault(t => t.Name == dev.TemplateName);
+
+                            if (template != null)
                             {
-                                Name = dev.Name,
-                                Template = template,
-                                Address = dev.Address,
-                                IsVisible = false
-                            });
+                                _devices.Add(new BleDevice
+                                {
+                                    Name = dev.Name,
+                                    Template = template,
+                                    Address = dev.Address,
+                                    IsVisible = false
+                                });
+                            }
                         }
                     }
                 }

@@ -85,8 +85,8 @@ namespace JalvaRel.BLE.Mapping
                                 {
                                     tg.IsValid = true;
                                     tg.Time = time;
-                                    // The value is cast to float before it is scaled by A and B.
-                                    tg.Value = (float)SignalDataConverter.ToUInt32(ss2.Value, ss1.Value) * s.A + s.B;
+                                    // The value is kept in double while it is scaled by A and B.
+                                    tg.Value = (double)SignalDataConverter.ToUInt32(ss2.Value, ss1.Value) * s.A + s.B;
                                 }
                             }
                             break;

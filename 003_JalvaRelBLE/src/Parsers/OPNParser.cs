@@ -42,13 +42,14 @@ namespace JalvaRel.BLE.Parsers
             {
                 var Value = group.Values.FirstOrDefault(v => v.SourceSignal.Address == address);
                 // The first reading creates the value and binds it to the template signal with the
-                // same address. That signal is null if the template has no such address.
+                // same address. If the template has no such address, no value is stored.
                 if (Value == null)
                 {
                     Value = new Mapping.SignalValue()
                     {
                         SourceSignal = template.Items.FirstOrDefault(t => t.Address == address)
                     };
+                    if (Value.SourceSignal == null) return;
                     group.Values.Add(Value);
                 }
                 Value.Time = time;

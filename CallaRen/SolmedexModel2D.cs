@@ -44,8 +44,7 @@ namespace CallaRen
 
             // The model is 180x128 units and is scaled uniformly to fit the view. For example, a
             // 360x256 view gives min(2, 2) = 2, and a 360x512 view gives 2, leaving spare height.
-            double scale = Math.Min(info.Width / _width, info.Height / _height);
-            _scale = scale;
+            _scale = Math.Min(info.Width / _width, info.Height / _height);
 
             // The static part uses Transform, which applies the offset. The movable part uses
             // TransformRotate, which applies the tilt. Both read the fields set above, so those
@@ -139,8 +138,7 @@ namespace CallaRen
             _offset = sideResult.Offset * _modelLength / _engineFullLength;
             _offset *= 10.0;
 
-            double scale = Math.Min(info.Width / _width, info.Height / _height);
-            _scale = scale;
+            _scale = Math.Min(info.Width / _width, info.Height / _height);
 
             DrawStaticPart(canvas);
             DrawMovableHorizontalPart(canvas);
@@ -325,9 +323,7 @@ namespace CallaRen
             // The offset is added before scaling, so it is in model units like the coordinates.
             double yScaled = (y + _offsetY + _offset) * _scale;
 
-            SKPoint point = new SKPoint((float)xScaled, (float)yScaled);
-
-            return point;
+            return new SKPoint((float)xScaled, (float)yScaled);
         }
         SKPoint TransformRotate(double x, double y)
         {
@@ -343,9 +339,7 @@ namespace CallaRen
             double xScaled = (xRotate + _offsetX) * _scale;
             double yScaled = (yRotate + _offsetY) * _scale;
 
-            SKPoint point = new SKPoint((float)xScaled, (float)yScaled);
-
-            return point;
+            return new SKPoint((float)xScaled, (float)yScaled);
         }
     }
 }

@@ -119,12 +119,10 @@ namespace CallaRen
             // drawn from more than one thread.
             lock (_locker)
             {
-                float widthFactor = Width;
-                float heightFactor = Height;
                 canvas.Clear();
                 // A uniform scale keeps the 1080x1080 drawing square. For example, a 540x720 view
                 // gives a scale of 0.5.
-                float scale = Math.Min(info.Width / widthFactor, info.Height / heightFactor);
+                float scale = Math.Min(info.Width / Width, info.Height / Height);
                 canvas.Scale(scale);
 
                 // This must run before SetAngleColor, because SetAngleColor relies on the read
@@ -339,9 +337,7 @@ namespace CallaRen
             // is already on the canvas.
             lock (_locker)
             {
-                float widthFactor = Width;
-                float heightFactor = Height;
-                float scale = Math.Min(info.Width / widthFactor, info.Height / heightFactor);
+                float scale = Math.Min(info.Width / Width, info.Height / Height);
                 canvas.Scale(scale);
                 Blink(canvas, info, angleStep, state);
             }

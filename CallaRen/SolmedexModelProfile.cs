@@ -1,5 +1,4 @@
 using System;
-using CallaRen;
 using SkiaSharp;
 
 namespace CallaRen

@@ -40,7 +40,7 @@ namespace CallaRen
             // by 1080 canvas gives min(0.5, 1.0) = 0.5, so the diagram fills 540 by 540 and leaves
             // the lower half empty. Every coordinate below is in 1080-unit design space, not
             // pixels.
-            canvas.Scale((float)Math.Min(info.Width / Width, info.Height / Height));
+            canvas.Scale(Math.Min(info.Width / Width, info.Height / Height));
 
             string svgString;
             {

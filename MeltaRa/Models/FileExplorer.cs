@@ -7,6 +7,7 @@
  * dimensions.png image.
  */
 using SolmedexLibrary;
+using CallaRen;
 using SkiaSharp;
 using System;
 using System.IO;
@@ -21,8 +22,7 @@ namespace MeltaRa.Models
             get
             {
                 var explorer = DependencyService.Get<IFileExplorer>();
-                var folder = explorer.GetAppName();
-                return folder;
+                return explorer.GetAppName();
             }
         }
 
@@ -78,8 +78,8 @@ namespace MeltaRa.Models
                         // size. For a 920 by 600 bitmap both factors are 2 and the text size
                         // becomes 34. The labels then sit at x 212, 382 and 578, with baseline 522
                         // + 17 = 539.
-                        var koefH = bitmap.Height / 300f;
-                        var koefW = bitmap.Width / 460f;
+                        var koefH = bitmap.Height / SolmedexModelProfile.Height;
+                        var koefW = bitmap.Width / SolmedexModelProfile.Width;
                         paint.TextSize = 17f * koefH;
                         canvas.DrawText($"{initialValues.Distance2}", 106f * koefW, 261f * koefH + paint.TextSize / 2, paint);
                         canvas.DrawText($"{initialValues.Distance1}", 191f * koefW, 261f * koefH + paint.TextSize / 2, paint);
@@ -176,8 +176,7 @@ namespace MeltaRa.Models
             location = Path.Combine(location, FileExplorerHelper.ReportFolderName);
             Directory.CreateDirectory(location);
 
-            var files = Directory.GetFiles(location);
-            return files;
+            return Directory.GetFiles(location);
         }
 
         public static string[] LoadPublicModels()
@@ -187,8 +186,7 @@ namespace MeltaRa.Models
             location = Path.Combine(location, FileExplorerHelper.ModelFolderName);
             Directory.CreateDirectory(location);
 
-            var files = Directory.GetFiles(location);
-            return files;
+            return Directory.GetFiles(location);
         }
 
         /// <summary>

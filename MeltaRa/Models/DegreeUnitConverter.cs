@@ -13,9 +13,9 @@ namespace MeltaRa.Models
         {
             // The value is read as a double using the binding culture, so 25.3 shows as "25.30 °".
             // Values that are not IConvertible give null.
-            if (value is IConvertible valueInt)
+            if (value is IConvertible number)
             {
-                return $"{valueInt.ToDouble(culture):0.00} °";
+                return $"{number.ToDouble(culture):0.00} °";
             }
 
             return null;

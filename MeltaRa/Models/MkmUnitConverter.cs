@@ -13,9 +13,9 @@ namespace MeltaRa.Models
         {
             // ToInt32 rounds fractional values, so 12.6 shows as "13 µm". A non-numeric string
             // throws, and values that are not IConvertible give null.
-            if (value is IConvertible valueInt)
+            if (value is IConvertible number)
             {
-                return $"{valueInt.ToInt32(culture):0} µm";
+                return $"{number.ToInt32(culture):0} µm";
             }
 
             return null;

@@ -42,7 +42,7 @@ namespace MeltaRa.Views
                 Text = "menu",
                 Icon = "menu.png",
                 Priority = 0,
-                Command = new Command(() => { AddCommand(); })
+                Command = new Command(() => { MenuCommand(); })
             });
             
             // Any Page can send this after it replaces StaticSettings.InitialValues. Raising the
@@ -125,7 +125,7 @@ namespace MeltaRa.Views
 
         #region Private Methods
         
-        private async void AddCommand()
+        private async void MenuCommand()
         {
             try
             {
@@ -335,7 +335,7 @@ namespace MeltaRa.Views
         {
             try
             {
-                // Restores the same three controls that the Save As branch of AddCommand changed.
+                // Restores the same three controls that the Save As branch of MenuCommand changed.
                 FrameSaveAs.IsVisible = false;
                 ScrollMain.IsEnabled = true;
                 LabelNextStep.IsEnabled = true;

@@ -194,7 +194,7 @@ namespace MeltaRa.Views
                     if (!_solmedexCalculation.IsComplete)
                         SkiaCanvasView.InvalidateSurface();
 
-                    IsSampleCorrect();
+                    UpdateLabelAddValue();
 
                     DeviceAngle = $"{Resource.Angle}: {sampleData.Angle:0.0}°";
                 });
@@ -256,7 +256,7 @@ namespace MeltaRa.Views
         /// </summary>
         bool IsEqualD(double a, double b) { return a > (b - _angleDelta) && a < (b + _angleDelta); }
 
-        void IsSampleCorrect()
+        void UpdateLabelAddValue()
         {
             if (_solmedexCalculation.IsComplete)
                 return;

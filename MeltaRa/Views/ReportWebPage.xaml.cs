@@ -3,7 +3,7 @@
 	 * one-page A4 PDF drawn with PdfSharpCore. Both renderings read the same SolmedexReport held in
 	 * _report, and both use the picture path that LoadAll stores in _imageSource. The PDF is only
 	 * correct once LoadAll has finished. OnAppearing rebuilds the picture and the HTML each time
-	 * the page is shown. The toolbar menu in AddCommand leads to editing, PDF export, the "save
+	 * the page is shown. The toolbar menu in MenuCommand leads to editing, PDF export, the "save
 	 * as" overlay (closed by the two label tap handlers) or back to measuring.
 	 */
 	using System;
@@ -64,12 +64,12 @@
 				// time, so names made at different seconds differ and sort in time order.
 				_report.FileName = _report.Date.ToString("yyyyMMdd_HHmmss");
 				// Both constructors add the same single menu item, and it opens the action sheet
-				// in AddCommand.
+				// in MenuCommand.
 				ToolbarItems.Add(
 					new ToolbarItem
 					{
-						Command = new Command(() => AddCommand()),
-						Icon = (FileImageSource)"menu.png",
+						Command = new Command(() => MenuCommand()),
+						Icon = "menu.png",
 						Priority = 0,
 						Text = "menu"
 					});
@@ -87,8 +87,8 @@
 				ToolbarItems.Add(
 					new ToolbarItem
 					{
-						Command = new Command(() => AddCommand()),
-						Icon = (FileImageSource)"menu.png",
+						Command = new Command(() => MenuCommand()),
+						Icon = "menu.png",
 						Priority = 0,
 						Text = "menu"
 					});
@@ -139,14 +139,13 @@
 			}
 			/// <summary>
 			/// Replaces the WebView content with freshly formatted HTML. The HTML is built through
-			/// the _htmlText property, so every call reflects the report's current state.
+			/// the ReportHtml property, so every call reflects the report's current state.
 			/// </summary>
 			private async void LoadHtml()
 			{
 				try
 				{
-					HtmlWebViewSource source = new HtmlWebViewSource() { Html = _htmlText };
-					WebViewReport.Source = source;
+					WebViewReport.Source = new HtmlWebViewSource() { Html = ReportHtml };
 				}
 				catch (Exception exc)
 				{
@@ -157,7 +156,7 @@
 			/// Shows the menu and acts on the chosen item. Cancel, or tapping outside the sheet,
 			/// matches no branch and does nothing.
 			/// </summary>
-			private async void AddCommand()
+			private async void MenuCommand()
 			{
 				string action = await DisplayActionSheet(Resource.File, Resource.Cancel, null,
 					Resource.Edit, Resource.SharePdf, Resource.SaveAs, Resource.ContinueReport);
@@ -232,7 +231,7 @@
 						// A4 is about 595 points wide, so content_Width is about 555 with 20-point
 						// margins on each side.
 						var content_Width = page.Width - page_margin_left * 2;
-						var paigeHeigh = page.Height;
+						var pageHeight = page.Height;
 
 						using (XGraphics gfx = XGraphics.FromPdfPage(page))
 						{
@@ -517,7 +516,7 @@
 							// The signature block is anchored at the bottom of the page, 20 points
 							// above the edge, whatever the height of the content. Long content can
 							// therefore run into it.
-							y = paigeHeigh - page_margin_left;
+							y = pageHeight - page_margin_left;
 							//Рисуем линию для визы мастера
 							var pen = new XPen(XColors.Black);
 							// The line starts at the left margin and ends at an x of four tenths
@@ -680,14 +679,14 @@
 			/// Fills the HTML template on each read. The 59 arguments map in order to placeholders
 			/// {0} to {58}, so adding a field means changing both lists at the same positions.
 			/// </summary>
-			private string _htmlText
+			private string ReportHtml
 			{
 				get
 				{
 					// User-entered text goes through HtmlText. Resource strings, the date, the
 					// picture path and the numbers are inserted as they are, and the numbers get
 					// their format specifiers from the template.
-					return string.Format(_htmlSampleText, new object[]
+					return string.Format(_htmlTemplate, new object[]
 					{
 						Resource.ShaftAlignmentReport,
 						Resource.Date, _report?.Date,
@@ -737,7 +736,7 @@
 			/// and shift cells use "0.", which rounds to a whole number. A null value formats as an
 			/// empty cell.
 			/// </summary>
-			private static string _htmlSampleText = 
+			private static string _htmlTemplate = 
 				"<html>"+
 				"<head>" +
 				"<style>" +
